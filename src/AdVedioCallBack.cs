@@ -59,7 +59,8 @@ public class AdVedioCallBack : MonoBehaviour
         {
             if (_time >= 5)
             {
-                Adunion4Unity.Instance.FullScreenAd("13");
+                if (PlayerPrefs.GetInt("AD_Free", -1) == -1)
+                    Adunion4Unity.Instance.FullScreenAd("13");
                 Adunion4Unity.Instance.isPaused = false;
 
                 _time = 0;

@@ -259,6 +259,7 @@ public class Adunion4Unity : MonoBehaviour
         WWW www = new WWW(path);
         yield return www;
         string name = www.text;
+        www.Dispose();
         Debug.LogFormat("+++--- name: {0}", name);
         string[] temps = name.Split('_');
         AdndroidAdPackageName = temps[0];

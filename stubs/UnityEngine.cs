@@ -105,13 +105,17 @@ namespace UnityEngine
         }
     }
 
-    public class WWW
+    public class WWW : IDisposable
     {
         public readonly string text;
 
         public WWW(string path)
         {
             text = File.ReadAllText(path);
+        }
+
+        public void Dispose()
+        {
         }
     }
 
