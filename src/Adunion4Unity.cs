@@ -110,7 +110,8 @@ public class Adunion4Unity : MonoBehaviour
     public void ShowFirst()
     {
         Debug.Log("+++ ShowFirst");
-        mAndroidAdClass.CallStatic("showFullAd", mActivity, "10");
+        if (PlayerPrefs.GetInt("AD_Free", -1) == -1)
+            mAndroidAdClass.CallStatic("showFullAd", mActivity, "10");
     }
 
     public void ShowVideoAd(string type)

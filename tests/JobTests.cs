@@ -140,7 +140,7 @@ public class JobTests
         {
             Assert.Contains("PaySdk doCharge 5 ft_zas_c_1", Run(() => ads.Pay("ft_zas_c_1")));
             Assert.Equal("ft_zas_c_1", bought);
-            ShowsNothing(() => { ads.ShowBanner("1"); ads.ShowFullScreenAd("11"); ads.ShowPauseAd(); Engine.RunFrame(5); Engine.RunFrame(0.5f); });
+            ShowsNothing(() => { ads.ShowBanner("1"); ads.ShowFirst(); ads.ShowFullScreenAd("11"); ads.ShowPauseAd(); Engine.RunFrame(5); Engine.RunFrame(0.5f); });
         }
         finally
         {
