@@ -13,11 +13,11 @@ public class Adunion4Unity : MonoBehaviour
     private static Adunion4Unity mInstance;//单例
     private AndroidJavaClass mAndroidAdClass;
     private AndroidJavaClass mAndroidPayClass;
-    private AndroidJavaObject mAdnroidGameObj;
+    private AndroidJavaObject mAndroidGameObj;
     private AndroidJavaObject mActivity;
 
     //包名
-    private string AdndroidAdPackageName;
+    private string AndroidAdClassName;
     private readonly string UnityPlayerName;
     private string AndroidPayClassName;
 
@@ -44,7 +44,7 @@ public class Adunion4Unity : MonoBehaviour
     void Init()
     {
         if (mAndroidAdClass == null)
-            mAndroidAdClass = new AndroidJavaClass(AdndroidAdPackageName);
+            mAndroidAdClass = new AndroidJavaClass(AndroidAdClassName);
         if (mAndroidPayClass == null)
             mAndroidPayClass = new AndroidJavaClass(AndroidPayClassName);
         if (mActivity == null)
@@ -262,9 +262,9 @@ public class Adunion4Unity : MonoBehaviour
         string name = www.text;
         www.Dispose();
         Debug.LogFormat("+++--- name: {0}", name);
-        string[] temps = name.Split('_');
-        AdndroidAdPackageName = temps[0];
-        AndroidPayClassName = temps[1];
+        string[] classNames = name.Split('_');
+        AndroidAdClassName = classNames[0];
+        AndroidPayClassName = classNames[1];
         Init();
     }
 
