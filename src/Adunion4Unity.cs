@@ -143,14 +143,12 @@ public class Adunion4Unity : MonoBehaviour
 
     public void ShowVideoRewardDlg(int gold, int cash)
     {
-        string str = string.Format ("Congratulations! Get a double rewards, Gold: {0}, Cash: {1}", gold*2, cash*2);
-        Toast(str);
+        Toast(string.Format("Congratulations! Get a double rewards, Gold: {0}, Cash: {1}", gold*2, cash*2));
     }
 
     public void ShowVideoRewardDlg(int gold)
     {
-        string str = string.Format("Congratulations! Get a double rewards, Gold: {0}", gold);
-        Toast(str);
+        Toast(string.Format("Congratulations! Get a double rewards, Gold: {0}", gold));
     }
 
     public void ShowVideoIcon(string imgName, string position, int x, int y, int w, int h, bool animation)
